@@ -7,7 +7,6 @@ using Plugin.SailPlay;
 using Resto.Front.Api;
 using Resto.Front.Api.Attributes;
 using Resto.Front.Api.Data.Organization;
-using Resto.Front.Api.UI;
 using Serilog;
 using Serilog.Events;
 using PluginContext = Resto.Front.Api.PluginContext;
