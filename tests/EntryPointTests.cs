@@ -3,7 +3,6 @@ using System.IO;
 using Plugin;
 using Plugin.Extensions;
 using Resto.Front.Api;
-using Resto.Front.Api.Data.Organization;
 using Sentry;
 using Serilog;
 using Xunit;
@@ -87,36 +86,5 @@ public class EntryPointTests
 
         Assert.Equal($"ERROR Failed{NewLine}{error}{NewLine}ERROR Failed alone{NewLine}INFO Told{NewLine}" +
             $"WARN Warned{NewLine}WARN Debugged{NewLine}WARN Fell{NewLine}", log);
-    }
-
-    private sealed class Terminal : ITerminal
-    {
-        public Guid Id { get; set; }
-
-        public string Name { get; set; }
-    }
-
-    private sealed class Restaurant : IRestaurant
-    {
-        public string Name { get; set; }
-
-        public string DepartmentCode { get; set; }
-    }
-
-    private sealed class Operations : IOperationService
-    {
-        public ITerminal Terminal { get; set; }
-
-        public IRestaurant Restaurant { get; set; }
-
-        public ITerminal GetHostTerminal()
-        {
-            return Terminal;
-        }
-
-        public IRestaurant GetHostRestaurant()
-        {
-            return Restaurant;
-        }
     }
 }
