@@ -9,7 +9,7 @@ using Xunit;
 
 /// <summary>
 /// Each test begins behind the licence check: it creates EntryPoint as the terminal does once the
-/// module is granted, and reads the terminal log from the console.
+/// module is granted, with the example's host classes, and reads the terminal log from the console.
 /// </summary>
 public class EntryPointTests
 {
@@ -42,7 +42,6 @@ public class EntryPointTests
         });
 
         Assert.False(SentrySdk.IsEnabled);
-
         Assert.Contains("WARN Start project:\"iiko-sailplay\", version:\"10.10.18\", env:\"dev\"" + NewLine, log);
         Assert.Equal("After start", seen.Message.Message);
         Assert.Contains(seen.Breadcrumbs, b => b.Message.StartsWith("Run project:"));
