@@ -143,7 +143,7 @@ namespace Plugin
             // Flushes buffered Sentry events before unloading; later messages go only to the
             // terminal log.
             Log.CloseAndFlush();
-            PluginContext.Log.Info($"Plugin stopped.");
+            PluginContext.Log.Info("Plugin stopped.");
         }
     }
 }
