@@ -63,37 +63,37 @@ namespace Plugin
                 .Enrich.WithProperty("SourceName", Consts.SourceName)
                 .Enrich.WithProperty("ReleaseVersion", Consts.ReleaseVersion)
                 .Enrich.WithProperty("ReleaseType", Consts.ReleaseType)
-                .WriteTo.Sentry(item =>
+                .WriteTo.Sentry(options =>
                 {
-                    item.Dsn = Consts.SentryDsn;
-                    item.SendDefaultPii = true;
-                    item.StackTraceMode = Sentry.StackTraceMode.Enhanced;
-                    item.MaxBreadcrumbs = 100;
-                    item.Environment = Consts.ReleaseType;
-                    item.Release = Consts.ReleaseVersion;
-                    item.MinimumBreadcrumbLevel = LogEventLevel.Information;
-                    item.MinimumEventLevel = LogEventLevel.Warning;
-                    item.DefaultTags.Add("ProjectName", Consts.ProjectName);
-                    item.DefaultTags.Add("SourceName", Consts.SourceName);
-                    item.DefaultTags.Add("ReleaseVersion", Consts.ReleaseVersion);
-                    item.DefaultTags.Add("ReleaseType", Consts.ReleaseType);
+                    options.Dsn = Consts.SentryDsn;
+                    options.SendDefaultPii = true;
+                    options.StackTraceMode = Sentry.StackTraceMode.Enhanced;
+                    options.MaxBreadcrumbs = 100;
+                    options.Environment = Consts.ReleaseType;
+                    options.Release = Consts.ReleaseVersion;
+                    options.MinimumBreadcrumbLevel = LogEventLevel.Information;
+                    options.MinimumEventLevel = LogEventLevel.Warning;
+                    options.DefaultTags.Add("ProjectName", Consts.ProjectName);
+                    options.DefaultTags.Add("SourceName", Consts.SourceName);
+                    options.DefaultTags.Add("ReleaseVersion", Consts.ReleaseVersion);
+                    options.DefaultTags.Add("ReleaseType", Consts.ReleaseType);
                     // This queries the host terminal and restaurant while the logger is being
                     // built, so it needs the plugin context to be available.
-                    AddIikoTags(item);
+                    AddIikoTags(options);
                 })
                 .WriteTo.IikoSink(null)
                 .CreateLogger();
         }
 
-        private static void AddIikoTags(Sentry.Serilog.SentrySerilogOptions item)
+        private static void AddIikoTags(Sentry.Serilog.SentrySerilogOptions options)
         {
             ITerminal terminal = PluginContext.Operations.GetHostTerminal();
-            item.DefaultTags.Add("TerminalId", terminal.Id.ToString());
-            item.DefaultTags.Add("TerminalName", terminal.Name);
+            options.DefaultTags.Add("TerminalId", terminal.Id.ToString());
+            options.DefaultTags.Add("TerminalName", terminal.Name);
 
             IRestaurant restaurant = PluginContext.Operations.GetHostRestaurant();
-            item.DefaultTags.Add("RestaurantName", restaurant.Name);
-            item.DefaultTags.Add("DepartmentCode", restaurant.DepartmentCode);
+            options.DefaultTags.Add("RestaurantName", restaurant.Name);
+            options.DefaultTags.Add("DepartmentCode", restaurant.DepartmentCode);
         }
 
         /// <summary>
